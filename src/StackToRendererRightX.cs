@@ -1,0 +1,28 @@
+using com;
+using UnityEngine;
+
+/// <summary>
+/// Also runs in edit mode, so the child follows the renderer's right edge while editing.
+/// </summary>
+[ExecuteInEditMode]
+public class StackToRendererRightX : axMono
+{
+    public Transform Child;
+    public float OffsetX;
+    private Renderer Renderer;
+
+    private void stack()
+    {
+        Child.localPosition = new Vector3(Renderer.bounds.max.x + OffsetX, Child.localPosition.y, Child.localPosition.z);
+    }
+
+    private void Awake()
+    {
+        Renderer = gameObject.GetComponent<Renderer>();
+    }
+
+    private void Update()
+    {
+        stack();
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class TileObstacle : CellComplexElement
+{
+    public Obstacle ObstaclePrefab;
+
+    Obstacle[] Obstacles;
+
+    protected Obstacle createDefaultObstacle(Vector3 position, float scale)
+    {
+        if (ObstaclePrefab)
+        {
+            return createSubElement<Obstacle>(ObstaclePrefab, gPosition(Vector3.zero), lScale());
+        }
+        else
+        {
+            Debug.LogWarning("No default Obstacle specified.");
+            return null;
+        }
+    }
+
+    protected override void expandStart()
+    {
+        base.expandStart();
+
+        // Collects every obstacle under Group, including any that were already there, once the
+        // sub-elements are created.
+        Obstacles = Group.gameObject.GetComponentsInChildren<Obstacle>();
+        for (int i = 0; i < Obstacles.Length; ++i)
+        {
+            Obstacles[i].expand();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using com;
+using UnityEngine;
+
+public class VersionTag : axUIWidget 
+{
+    public TextMesh Tag;
+
+    public override void updateUI()
+    {
+        // Shows the application version string.
+        Tag.text = Application.version;
+    }
+}

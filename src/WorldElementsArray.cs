@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// World elements array.
+/// </summary>
+public class WorldElementsArray : axMono {
+	public WorldElement[] Elements;
+}
