@@ -1,4 +1,4 @@
-using com;
+using static com;
 using UnityEngine;
 
 public class ButtonAnimated : axUIButton 
@@ -12,7 +12,7 @@ public class ButtonAnimated : axUIButton
 	/// A new play replaces any pending callback, so the earlier one does not run. Without Anim, the
 	/// callback is not stored.
 	/// </summary>
-	public void play(string clipName, float speed, Action postAction) 
+	public void play(string clipName, float speed, Action postAction = null) 
 	{
 		if (Anim) 
 		{

@@ -1,4 +1,4 @@
-using com;
+using static com;
 using UnityEngine;
 
 public class ButtonSection : FlipRadioButton

@@ -1,5 +1,5 @@
-using axI;
-using com;
+using static axI;
+using static com;
 using UnityEngine;
 
 public class FadeSwitchWidget : axUIWidget

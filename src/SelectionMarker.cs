@@ -1,4 +1,4 @@
-using axI;
+using static axI;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using com;
+using static com;
 
 public class SelectorControllerButton : FlipButton
 {

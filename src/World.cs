@@ -55,7 +55,7 @@ public class World {
     public XWave createXWave(XWave prefab, bool demoMode, float initialFlightDistance = 0) {
         // Only one wave exists at a time, so the previous one is destroyed first.
         destroyXWave();
-        el.Wave = com.go.instantiate(prefab.gameObject, SGame.go.world.WaveStartPosition.position);
+        el.Wave = com.go.instantiate<XWave>(prefab.gameObject, SGame.go.world.WaveStartPosition.position);
         // Demo mode is set before initialize, so initialize can depend on it.
         el.Wave.setDemoMode(demoMode);
         el.Wave.initialize();
@@ -91,7 +91,7 @@ public class World {
         if(prefab.Cache) {
             explosion = prefab.Cache.get<Explosion>(position);
         } else {
-            explosion = com.go.instantiate(prefab.gameObject, position);
+            explosion = com.go.instantiate<Explosion>(prefab.gameObject, position);
         }
         explosion.transform.parent = SGame.go.world.FxRoot;
         explosion.explode(explosionScale);
