@@ -24,6 +24,25 @@ public class XWaveControlChase: axUIWidget {
             screenCenteredHandling();
         }
     }
+
+    /// <summary>
+    /// A held turn key steers like a held touch on that side; releasing it flies straight.
+    /// </summary>
+    public override void stickyKeyDownHandler(KeyCode k, bool stickyKey) {
+        if(SGame.world.el.Wave) {
+            if(k == KeyTurnLeft) {
+                goLeft();
+            } else if(k == KeyTurnRight) {
+                goRight();
+            }
+        }
+    }
+
+    public override void keyUpHandler(KeyCode k) {
+        if(SGame.world.el.Wave && (k == KeyTurnLeft || k == KeyTurnRight)) {
+            goStraight();
+        }
+    }
     #endregion
 
     #region Control handlers
