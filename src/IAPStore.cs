@@ -42,6 +42,16 @@ public class IAPStore
     }
     public static void restorePurchases()
     {
+        // The products that hold a receipt are the ones bought.
+        foreach (Product pr in Listener.controller().products.all)
+        {
+            InventoryBonus ib = SGame.go.inventory.BonusIndex.itemWithId(pr.definition.id);
+            if (ib && pr.hasReceipt)
+            {
+                ib.markPurchased();
+            }
+        }
+        App.saveSettings();
     }
     public static bool loading()
     {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Part of the continue dialog; nothing reads it yet.
+/// </summary>
+public class ContinueDialogInfo : axMono
+{
+}
