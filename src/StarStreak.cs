@@ -82,7 +82,7 @@ public class StarStreak : Star
     public override Rect rect()
     {
         return new Rect(Trail.bounds().min.x,
-                        -Trail.bounds().max.y,
+                        Trail.bounds().min.y,
                         Trail.bounds().size.x,
                         Trail.bounds().size.y);
     }

@@ -19,6 +19,11 @@ public class TileObstacle : CellComplexElement
         }
     }
 
+    protected override void createSubElements()
+    {
+        createDefaultObstacle(gPosition(Vector3.zero), lScale());
+    }
+
     protected override void expandStart()
     {
         base.expandStart();
