@@ -35,6 +35,7 @@ public class InventoryWave : InventoryItem
         return Data.Locked ? ShapeLocked : Shape;
     }
 
+    [System.Xml.Serialization.XmlType("WaveSaveData")]
     public class SaveData
     {
         public bool Locked = true;

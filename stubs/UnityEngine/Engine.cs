@@ -202,21 +202,32 @@ namespace UnityEngine
 
         static void Refresh(GameObject go, bool parentActive)
         {
+            var changed = new List<GameObject>();
+            Collect(go, parentActive, changed);
+            foreach (GameObject g in changed)
+            {
+                bool now = g.inHierarchy;
+                foreach (Component c in g.components.ToArray())
+                {
+                    if (!(c is MonoBehaviour mb) || mb.destroyed || g.inHierarchy != now) continue;
+                    if (now) Activate(mb);
+                    else
+                    {
+                        Deactivate(mb);
+                        StopCoroutines(mb);
+                    }
+                }
+            }
+        }
+
+        static void Collect(GameObject go, bool parentActive, List<GameObject> changed)
+        {
             bool now = parentActive && go.activeSelf;
             if (go.destroyed || now == go.inHierarchy) return;
             go.inHierarchy = now;
-            foreach (Component c in go.components.ToArray())
-            {
-                if (!(c is MonoBehaviour mb) || mb.destroyed || go.inHierarchy != now) continue;
-                if (now) Activate(mb);
-                else
-                {
-                    Deactivate(mb);
-                    StopCoroutines(mb);
-                }
-            }
-            foreach (Transform child in go.transform.children.ToArray())
-                if (child.parent == go.transform) Refresh(child.gameObject, go.inHierarchy);
+            changed.Add(go);
+            foreach (Transform child in go.transform.children)
+                if (child.parent == go.transform) Collect(child.gameObject, now, changed);
         }
 
         static void StopCoroutines(MonoBehaviour mb)
