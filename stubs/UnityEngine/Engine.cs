@@ -151,8 +151,16 @@ namespace UnityEngine
             {
                 MonoBehaviour mb = behaviours[i];
                 MethodInfo m = pick(mb.messages);
-                if (m != null && mb.started && mb.enableSent && !mb.destroyed) Call(mb, m);
+                if (m != null && mb.started && mb.enableSent && !mb.destroyed && !DestroyPending(mb)) Call(mb, m);
             }
+        }
+
+        static bool DestroyPending(MonoBehaviour mb)
+        {
+            if (mb.destroyPending) return true;
+            for (Transform t = mb.transform; t != null; t = t.parent)
+                if (t.gameObject.destroyPending) return true;
+            return false;
         }
 
         static void RunStarts()

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static int lastId;
         internal readonly int id = ++lastId;
-        internal bool destroyed;
+        internal bool destroyed, destroyPending;
         string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
@@ -33,10 +33,10 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
 
-        /// <summary>Takes effect at the end of the frame.</summary>
+        /// <summary>Takes effect at the end of the frame; the object gets no more frame messages meanwhile.</summary>
         public static void Destroy(Object obj)
         {
-            if (obj) Engine.destroyQueue.Add(obj);
+            if (obj) { obj.destroyPending = true; Engine.destroyQueue.Add(obj); }
         }
 
         public static void DestroyImmediate(Object obj)
