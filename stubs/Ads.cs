@@ -94,6 +94,7 @@ public static class AppLovin
 
     private static void send(string e)
     {
+        Debug.Log("AppLovin: " + e);
         GameObject listener = GameObject.Find(ListenerName);
         if (listener != null)
         {
