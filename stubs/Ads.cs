@@ -142,22 +142,22 @@ public static class MNectar
 
     public static void requestInterstitial(string adUnitId)
     {
-        MNectarManager.later(() => MNectarManager.onInterstitialFailedEvent?.Invoke(adUnitId));
+        Engine.Later(() => MNectarManager.onInterstitialFailedEvent?.Invoke(adUnitId));
     }
 
     public static void requestRewardable(string adUnitId)
     {
-        MNectarManager.later(() => MNectarManager.onRewardableFailedEvent?.Invoke(adUnitId));
+        Engine.Later(() => MNectarManager.onRewardableFailedEvent?.Invoke(adUnitId));
     }
 
     public static void showInterstitial(string adUnitId)
     {
-        MNectarManager.later(() => MNectarManager.onInterstitialFailedEvent?.Invoke(adUnitId));
+        Engine.Later(() => MNectarManager.onInterstitialFailedEvent?.Invoke(adUnitId));
     }
 
     public static void showRewardable(string adUnitId)
     {
-        MNectarManager.later(() => MNectarManager.onRewardableFailedEvent?.Invoke(adUnitId));
+        Engine.Later(() => MNectarManager.onRewardableFailedEvent?.Invoke(adUnitId));
     }
 }
 
@@ -174,15 +174,4 @@ public static class MNectarManager
     public static Action<string> onRewardableDidShowEvent;
     public static Action<string> onRewardableDidDismissEvent;
     public static Action<string, string, string> onRewardableShouldRewardUserEvent;
-
-    internal static void later(Action answer)
-    {
-        Action<float> tick = null;
-        tick = dt =>
-        {
-            Engine.FrameTick -= tick;
-            answer();
-        };
-        Engine.FrameTick += tick;
-    }
 }

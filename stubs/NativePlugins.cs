@@ -38,7 +38,7 @@ public class GooglePlayConnection
             return;
         }
         State = GPConnectionState.STATE_CONNECTING;
-        NativeAnswer.later(() =>
+        Engine.Later(() =>
         {
             State = GPConnectionState.STATE_CONNECTED;
             Debug.Log("Google Play: connected.");
@@ -69,7 +69,7 @@ public class GooglePlayManager
             return;
         }
         Scores[leaderboardId] = score;
-        NativeAnswer.later(() => ActionScoreSubmited?.Invoke(new GP_LeaderboardResult()));
+        Engine.Later(() => ActionScoreSubmited?.Invoke(new GP_LeaderboardResult()));
     }
 
     public void ShowLeaderBoardById(string leaderboardId)
@@ -116,7 +116,7 @@ public static class GameCenterManager
 
     public static void Init()
     {
-        NativeAnswer.later(() =>
+        Engine.Later(() =>
         {
             IsPlayerAuthenticated = true;
             Debug.Log("Game Center: player authenticated.");
@@ -162,7 +162,7 @@ public class IOSInAppPurchaseManager : ISN_Singleton<IOSInAppPurchaseManager>
 {
     public void BuyProduct(string productId)
     {
-        NativeAnswer.later(() => Debug.Log("iOS store: transaction of " + productId + " failed: payment declined."));
+        Engine.Later(() => Debug.Log("iOS store: transaction of " + productId + " failed: payment declined."));
     }
 }
 
@@ -173,19 +173,4 @@ public class IOSProductTemplate
     public string LocalizedPrice;
     public string CurrencySymbol;
     public string CurrencyCode;
-}
-
-internal static class NativeAnswer
-{
-    /// <summary>Runs the plug-in's answer on the next frame.</summary>
-    public static void later(Action answer)
-    {
-        Action<float> tick = null;
-        tick = dt =>
-        {
-            Engine.FrameTick -= tick;
-            answer();
-        };
-        Engine.FrameTick += tick;
-    }
 }

@@ -137,7 +137,7 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var store = new StoreController(listener, builder.Products);
-            StoreController.later(store.answerInitialize);
+            Engine.Later(store.answerInitialize);
         }
     }
 
@@ -184,10 +184,10 @@ namespace UnityEngine.Purchasing
             {
                 Debug.LogError("Unable to purchase unknown product " + productId);
                 var unknown = new Product(new ProductDefinition(productId, productId, ProductType.Consumable));
-                later(() => Listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
+                Engine.Later(() => Listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
                 return;
             }
-            later(() => answerPurchase(product));
+            Engine.Later(() => answerPurchase(product));
         }
 
         private void answerPurchase(Product product)
@@ -208,17 +208,6 @@ namespace UnityEngine.Purchasing
                 // A consumed purchase no longer holds a receipt.
                 product.receipt = null;
             }
-        }
-
-        internal static void later(Action answer)
-        {
-            Action<float> tick = null;
-            tick = dt =>
-            {
-                Engine.FrameTick -= tick;
-                answer();
-            };
-            Engine.FrameTick += tick;
         }
 
         private string receipt(Product product)

@@ -23,8 +23,8 @@ namespace UnityEngine
 
         public void Play() { playing = clip != null; paused = false; }
         public void Stop() { playing = paused = false; time = 0; timeSamples = 0; }
-        public void Pause() { paused = playing; playing = false; }
-        public void UnPause() { playing = paused; paused = false; }
+        public void Pause() { if (playing) { paused = true; playing = false; } }
+        public void UnPause() { if (paused) { playing = true; paused = false; } }
         public void PlayOneShot(AudioClip clip) { }
     }
 

@@ -46,6 +46,18 @@ namespace UnityEngine
             colliders.RemoveAll(c => c.destroyed);
         }
 
+        /// <summary>Runs a stand-in's answer on the next frame, as an SDK answers later.</summary>
+        internal static void Later(Action answer)
+        {
+            Action<float> tick = null;
+            tick = dt =>
+            {
+                FrameTick -= tick;
+                answer();
+            };
+            FrameTick += tick;
+        }
+
         /// <summary>Frames until that much game time has passed.</summary>
         public static void Run(float seconds)
         {
