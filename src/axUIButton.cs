@@ -27,7 +27,11 @@ public class axUIButton : axUIWidget {
 		return false;
 	}
 
+	/// <summary>
+	/// Runs the action, then refreshes what the button shows.
+	/// </summary>
 	internal void tap() {
 		action();
+		updateUI();
 	}
 }

@@ -54,6 +54,9 @@ public class axUIDialog : axUIWidget {
 	/// then next (if any) is shown.
 	/// </summary>
 	public void hide(axUIDialog next, com.Action onHidden) {
+		// A show cut short is finished first, so that its callbacks are not lost.
+		if (Showing)
+			showOver();
 		Next = next;
 		HideOnHidden = onHidden;
 		Shown = false;
@@ -127,16 +130,19 @@ public class axUIDialog : axUIWidget {
 		return false;
 	}
 
+	void showOver() {
+		Showing = false;
+		com.Action shown = OnShown;
+		OnShown = null;
+		onShowOver();
+		if (shown != null)
+			shown();
+	}
+
 	void LateUpdate() {
 		if (Showing) {
-			if (clipOver("Show")) {
-				Showing = false;
-				com.Action shown = OnShown;
-				OnShown = null;
-				onShowOver();
-				if (shown != null)
-					shown();
-			}
+			if (clipOver("Show"))
+				showOver();
 		} else if (Hiding) {
 			if (clipOver("Hide")) {
 				Hiding = false;
