@@ -84,6 +84,7 @@ public class EffectsTests
         float Rocking(bool balance)
         {
             using var game = new GameRun();
+            com.rand.seed(7);
             App.setTutorialPlayed(true);
             if (balance)
                 SGame.go.bonus.Balance.setSaveData(new InventoryBonus.SaveData { FlightsLeft = 2 });
