@@ -12,7 +12,6 @@ public class DialogInventoryBonuses : InventorySubdialog
     public SwitchTurnWidget Info;
     public ButtonActivateItem ButtonActivateItem;
 
-    bool Active;
     InventoryBonus Bonus;
     /// <summary>
     /// The last error or activation message of the shown bonus; cleared when another is picked.
@@ -21,16 +20,11 @@ public class DialogInventoryBonuses : InventorySubdialog
 
     public bool ready()
     {
-        return Active && SGame.go.dialog.Inventory.ready();
+        return active() && SGame.go.dialog.Inventory.ready();
     }
 
-    public override void activate(bool doActivate)
+    protected override void onActivate(bool doActivate)
     {
-        base.activate(doActivate);
-        if (doActivate == Active)
-            return;
-        Active = doActivate;
-
         if (doActivate)
         {
             // A bonus that is no longer listed (the bought full version) gives way to the first one.
@@ -78,13 +72,13 @@ public class DialogInventoryBonuses : InventorySubdialog
 
     public void updateBonusButton()
     {
-        if (Active)
+        if (active())
             ButtonActivateItem.changeTo(Bonus);
     }
 
     public override void updateUI()
     {
-        if (!Active)
+        if (!active())
             return;
         Title.turnTo(Bonus.Name);
         PriceCounter.turnTo(priceString(Bonus));
@@ -110,7 +104,7 @@ public class DialogInventoryBonuses : InventorySubdialog
     protected override void processWidget()
     {
         base.processWidget();
-        if (Active && Selector.activeItem() != Bonus)
+        if (active() && Selector.activeItem() != Bonus)
         {
             Bonus = Selector.activeItem<InventoryBonus>();
             Code = new CodeString();

@@ -14,15 +14,9 @@ public class DialogInventoryWaves : InventorySubdialog
     public FadeSwitchWidget LockSwitch;
     public ButtonUnlockWave ButtonUnlockWave;
 
-    bool Active;
 
-    public override void activate(bool doActivate)
+    protected override void onActivate(bool doActivate)
     {
-        base.activate(doActivate);
-        if (doActivate == Active)
-            return;
-        Active = doActivate;
-
         if (doActivate)
         {
             WaveCamera.gameObject.SetActive(true);

@@ -5,7 +5,22 @@ using UnityEngine;
 /// between them.
 /// </summary>
 public class InventorySubdialog : axUIWidget {
-	public virtual void activate(bool doActivate) {
+	bool Active;
+
+	/// <summary>
+	/// Shows or hides the section; onActivate() runs when that changes.
+	/// </summary>
+	public void activate(bool doActivate) {
 		gameObject.SetActive(doActivate);
+		if (doActivate == Active)
+			return;
+		Active = doActivate;
+		onActivate(doActivate);
 	}
+
+	protected bool active() {
+		return Active;
+	}
+
+	protected virtual void onActivate(bool doActivate) { }
 }
