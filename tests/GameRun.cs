@@ -37,6 +37,7 @@ public sealed class GameRun : IDisposable
         Scene.Build();
         if (toMenu)
             Assert.True(WaitFor(() => SGame.go.dialog.Intro.ready() && SGame.go.dialog.Intro.gameObject.activeSelf, 10), "the menu shows");
+        com.rand.seed(1); // SCom.Start drew its seed from the clock: every run draws the same from here
     }
 
     /// <summary>Runs the host's command lines, one after the other.</summary>
