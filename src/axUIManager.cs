@@ -39,19 +39,8 @@ public class axUIManager : axMono {
 
 	void processTouch() {
 		Touch[] touches = Input.touches;
-		if (touches.Length == 0) {
-			if (Touching) {
-				Touching = false;
-				foreach (axUIWidget w in liveWidgets())
-					w.untouchHandler();
-			}
-			return;
-		}
-
-		Touch touch = touches[0];
-		bool released = touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
-		if (touch.phase == TouchPhase.Began) {
-			axUIButton button = buttonAt(touch.position);
+		if (touches.Length > 0 && touches[0].phase == TouchPhase.Began) {
+			axUIButton button = buttonAt(touches[0].position);
 			if (button) {
 				Touching = false;
 				if (!axUIButton.transitionRunning())
@@ -62,13 +51,13 @@ public class axUIManager : axMono {
 					w.stickyTouchHandler(false);
 			}
 		} else if (Touching) {
-			if (released) {
-				Touching = false;
-				foreach (axUIWidget w in liveWidgets())
-					w.untouchHandler();
-			} else {
-				foreach (axUIWidget w in liveWidgets())
+			// Released: the touch ended, was cancelled or is gone.
+			Touching = touches.Length > 0 && touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled;
+			foreach (axUIWidget w in liveWidgets()) {
+				if (Touching)
 					w.stickyTouchHandler(true);
+				else
+					w.untouchHandler();
 			}
 		}
 	}
