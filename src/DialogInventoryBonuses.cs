@@ -48,14 +48,12 @@ public class DialogInventoryBonuses : InventorySubdialog
     public void useActiveBonus()
     {
         string error = null;
-        if (Bonus.isActivated())
-            Code = new CodeString();
-        else if (!Bonus.canBeUsed(ref error))
-            Code = new CodeString { Code = 1, Message = error };
-        else
+        Code = new CodeString();
+        if (!Bonus.isActivated())
         {
-            Code = new CodeString();
-            if (Bonus.activate(Code))
+            if (!Bonus.canBeUsed(ref error))
+                Code = new CodeString { Code = 1, Message = error };
+            else if (Bonus.activate(Code))
             {
                 SCom.go.sound.BonusActivated.play();
                 App.saveSettings();
