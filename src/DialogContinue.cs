@@ -68,6 +68,7 @@ public class DialogContinue : axUIDialog
     public override void escape()
     {
         dialog().switchTo(SGame.go.dialog.Intro);
+        SGame.go.dialog.Tiles.hide(null, null);
     }
 
     public void useAd(bool doUse)
