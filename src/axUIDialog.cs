@@ -50,8 +50,8 @@ public class axUIDialog : axUIWidget {
 	}
 
 	/// <summary>
-	/// Hides the dialog; when it is hidden the onHidden given to show() runs, then this onHidden,
-	/// then next (if any) is shown.
+	/// Hides the dialog; when it is hidden this onHidden runs, or, without one, the onHidden given
+	/// to show(); then next (if any) is shown.
 	/// </summary>
 	public void hide(axUIDialog next, com.Action onHidden) {
 		// A show cut short is finished first, so that its callbacks are not lost.
@@ -154,10 +154,10 @@ public class axUIDialog : axUIWidget {
 				Next = null;
 				onHideOver();
 				gameObject.SetActive(false);
-				if (hidden != null)
-					hidden();
 				if (hideHidden != null)
 					hideHidden();
+				else if (hidden != null)
+					hidden();
 				if (next)
 					next.show(null, null, null);
 			}

@@ -189,12 +189,14 @@ public class FlightTests
         game.Do("key Escape");
         Assert.True(game.WaitFor(() => SGame.go.dialog.Intro.ready(), 3), "home: the menu");
         Assert.False(SGame.go.dialog.Continue.gameObject.activeSelf);
+        Assert.False(SGame.go.dialog.Tiles.gameObject.activeSelf, "the backdrop is hidden too");
     }
 
     [Fact]
     public void PauseStopsWorldAndAudioUntilResumeOrHome()
     {
         using var game = new GameRun();
+        App.setTutorialPlayed(true); // a counted flight
         takeOff(game);
         AudioSource music = SCom.go.aud.Track.GetComponent<AudioSource>();
         Assert.True(music.isPlaying);
@@ -207,12 +209,19 @@ public class FlightTests
         game.Do("wait 0.2");
         Assert.True(Wave.Handle.position.y > y, "the wave flies on");
 
-        game.Do("background", "foreground");
+        // Steered off the track, the wave would die soon: home leaves the flight uncounted.
+        game.Do("hold left", "wait 2.3", "release", "background", "foreground");
         assertPaused(game, music);
+        float still = Wave.Handle.position.y;
         game.Do("tap ButtonHome");
-        Assert.True(game.WaitFor(() => SGame.go.dialog.Intro.ready() && !Wave, 3), "home: the menu, the world cleared");
+        Assert.True(game.WaitFor(() => !Wave || Wave.Handle.position.y != still, 3) && !Wave, "the world stays still until the menu clears it");
+        Assert.True(game.WaitFor(() => SGame.go.dialog.Intro.ready(), 3), "home: the menu");
         Assert.False(SGame.inGame());
         Assert.False(SGame.paused());
+        game.Do("wait 2");
+        Assert.False(game.Logged("Wave died."));
+        Assert.Equal(0, App.flightNumber());
+        Assert.False(SGame.go.dialog.Continue.gameObject.activeSelf);
     }
 
     static void assertPaused(GameRun game, AudioSource music)
