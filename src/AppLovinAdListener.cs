@@ -27,8 +27,7 @@ public class AppLovinAdListener : MonoBehaviour
         }
         else if (e.Contains("DISPLAYEDINTER"))
         {
-            // Input is restored as soon as an interstitial is displayed.
-            SCom.ads.eventVideoEnded();
+            
         }
         else if (e.Contains("DISPLAYEDREWARDED"))
         {
@@ -40,7 +39,8 @@ public class AppLovinAdListener : MonoBehaviour
         }
         else if (e.Contains("HIDDENINTER"))
         {
-            
+            // Input is restored once the interstitial is closed.
+            SCom.ads.eventVideoEnded();
         }
         else if (e.Contains("HIDDENREWARDED"))
         {

@@ -52,6 +52,8 @@ public class IAPStoreListener : IStoreListener
     {
         Controller = controller;
         Extensions = extensions;
+        Loading = false;
+        Loaded = true;
         if (ActionInitSuccess != null)
         {
             ActionInitSuccess();
@@ -59,6 +61,8 @@ public class IAPStoreListener : IStoreListener
     }
     public void OnInitializeFailed(InitializationFailureReason error)
     {
+        Loading = false;
+        Failed = true;
         if (ActionInitFail != null)
         {
             ActionInitFail();

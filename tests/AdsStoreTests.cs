@@ -30,6 +30,9 @@ public class AdsStoreTests
         App.addFlight();
         Assert.True(SCom.ads.handleGameEnd());
         Assert.False(AppLovin.HasPreloadedInterstitial(), "the interstitial is shown");
+        game.Do("wait 0.5");
+        Assert.False(axUIManager.inputEnabled(), "no input while the interstitial shows");
+        Assert.True(game.WaitFor(() => axUIManager.inputEnabled(), 3), "input comes back when it closes");
 
         App.addFlight();
         Assert.False(SCom.ads.handleGameEnd(), "the count starts again");
@@ -78,6 +81,8 @@ public class AdsStoreTests
             folder = game.DataFolder;
             Assert.True(game.Logged("2 product(s) set up { inventory.adfree, inventory.crystals.pack1 }"));
             Assert.True(IAPStore.loaded());
+            var listener = (IAPStoreListener)typeof(IAPStore).GetField("Listener", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.True(listener.loaded() && !listener.loading(), "the store's listener is loaded too");
             UnityPurchasing.ApprovePurchases = true;
             game.Do("tap ButtonInventory", "wait 1", "tap ButtonSectionBonuses", "wait 1", "tap BonusButton0", "wait 1", "tap ButtonActivateItem", "wait 1");
             Assert.Equal("Full Version", SGame.go.dialog.Purchase.Title.text);
