@@ -134,19 +134,17 @@ public class Ads : axMono
         SecondsPlayedSinceLastForcedEndgameAd += (int)(DateTime.Now - LastTime).TotalSeconds;
         LastTime = DateTime.Now;
 
-        if (SecondsPlayedSinceLastForcedEndgameAd >= TimeBetweenForcedEndgameAd)
+        // The forced ad is rewarded but has no callbacks, so watching it only resets the game
+        // counter. A count is reset only when its ad shows.
+        if (SecondsPlayedSinceLastForcedEndgameAd >= TimeBetweenForcedEndgameAd && showRewardedVideoAd(null, null, null))
         {
             SecondsPlayedSinceLastForcedEndgameAd = 0;
-            // The forced ad is rewarded but has no callbacks, so watching it only resets the game
-            // counter.
-            showRewardedVideoAd(null, null, null);
             return true;
         }
 
-        if (GamesPlayedSinceLastEndgameAd >= EndgameAdsRate)
+        if (GamesPlayedSinceLastEndgameAd >= EndgameAdsRate && showVideoAd())
         {
             GamesPlayedSinceLastEndgameAd = 0;
-            showVideoAd();
             return true;
         }
 
