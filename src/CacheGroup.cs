@@ -41,14 +41,15 @@ public class CacheGroup : axMono {
 	}
 	
 	/// <summary>
-	/// When no inactive child is left a new object is made, but it is not parented under Instance,
-	/// so it is never found again as a free element.
+	/// When no inactive child is left a new object is made and parented under Instance, so the pool
+	/// grows by one.
 	/// </summary>
 	public GameObject get (Vector3 position, Quaternion rotation, bool activate = true) {
 		GameObject result = getFirstInactiveElement();
 		if (result == null) {
 			Debug.LogWarning ("Cache group '" + name + "' doesn't contain any more unused objects, increasing capacity (nominal capacity: " + Capacity + ")");
 			result = (GameObject)Instantiate(Element.gameObject, position, rotation);
+			result.transform.parent = Instance.transform;
 		}
 		else {
 			result.transform.rotation = rotation;

@@ -23,8 +23,10 @@ public class Star : Proto
     {
         if (Explodable)
         {
+            // A star still drifting back keeps the place it drifts back to.
+            if (!Transformed)
+                LastPosition = transform.localPosition;
             Transformed = true;
-            LastPosition = transform.localPosition;
             transform.position += offset;
             SmoothDampVelocity = Vector3.zero;
             SmoothDampTime = affect / Resilience;
@@ -63,7 +65,7 @@ public class Star : Proto
             if (Transformed)
             {
                 // .. and if star is not yet at it's original position...
-                if (transform.position != LastPosition)
+                if (transform.localPosition != LastPosition)
                 {
                     // .. then smoothly move towards original position.
                     transform.localPosition = Vector3.SmoothDamp(transform.localPosition,

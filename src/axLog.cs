@@ -33,6 +33,10 @@ public class axLog : axMono {
 			Application.logMessageReceived += unityLogHandler;
 	}
 
+	void OnDestroy() {
+		Application.logMessageReceived -= unityLogHandler;
+	}
+
 	/// <summary>
 	/// Every AutoScrollStep seconds, the top line slides up over SoftScrollDuration and is then
 	/// removed.

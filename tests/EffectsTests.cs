@@ -30,6 +30,9 @@ public class EffectsTests
         Assert.NotEqual(streakAt, streak.Body.position);
         Assert.True(game.WaitFor(() => Moved() > 1, 60), "the wave's death pushes stars away");
         Assert.False(SGame.inGame());
+        // A second push while the stars drift back: they still settle at home.
+        Star pushed = stars.Where(s => s).OrderByDescending(s => (s.position() - home[System.Array.IndexOf(stars, s)]).magnitude).First();
+        SGame.go.world.Starfields.explode(pushed.position() + Vector3.right, 10);
         Assert.True(game.WaitFor(() => Moved() < 0.01f, 5), "the stars drift back");
     }
 
@@ -114,6 +117,13 @@ public class EffectsTests
         Assert.InRange(Object.FindObjectOfType<axFrameRateCounter>().rate(), 59f, 61f);
         Assert.StartsWith("FPS 6", GameObject.Find("FrameRateLabel").GetComponent<TextMesh>().text);
         Assert.Equal(Application.version, GameObject.Find("VersionTag").GetComponent<TextMesh>().text);
+
+        // Once the log is gone, a message makes no line.
+        Object.Destroy(GameObject.Find("DebugLog"));
+        game.Do("wait 0.1");
+        int made = Object.FindObjectsOfType<axLogLine>().Length;
+        Debug.Log("after the log");
+        Assert.Equal(made, Object.FindObjectsOfType<axLogLine>().Length);
     }
 
     [Fact]
@@ -173,5 +183,12 @@ public class EffectsTests
         pool.transform.GetChild(0).SetParent(null);
         SGame.checkCacheConsistency();
         Assert.True(game.Logged("Cache group '" + pool.name + "' capacity (" + (pool.Capacity - 1) + ") is not equal to nominal (" + pool.Capacity + ")"));
+
+        // A pool with no free element left grows by the one it makes.
+        while (ActiveChildren(pool.transform) < pool.transform.childCount)
+            pool.get();
+        Transform made = pool.get().transform;
+        Assert.True(game.Logged("increasing capacity"));
+        Assert.Equal(pool.transform, made.parent);
     }
 }
