@@ -135,7 +135,7 @@ public class GTrack : axMono
 		{
 			float p = Sequences[i].Distribution.get(mode);
 
-			if (p > 0.0f)		// Prevent sequences with zero probability to be played
+			if (p > 0.0f && Sequences[i].Sequence.ActiveInTrack)		// Prevent sequences with zero probability or inactive to be played
 			{
 				if (randomValue >= interval && randomValue <= interval + p)
 				{
@@ -148,8 +148,12 @@ public class GTrack : axMono
 
 		Debug.LogWarning("getRandomSequence: failed to get a sequence, using distribution specified. Using random sequence.");
 
-		// Falling back to a uniform pick can return an inactive or zero-weight sequence.
-		return Sequences[Random.Range(0, Sequences.Length)].Sequence;
+		// The fallback picks uniformly among the active sequences, zero-weight ones included; with
+		// none active, among all.
+		PSequence[] active = System.Array.FindAll(Sequences, s => s.Sequence.ActiveInTrack);
+		if (active.Length == 0)
+			active = Sequences;
+		return active[Random.Range(0, active.Length)].Sequence;
 	}
 	
 	/// <summary>
@@ -184,7 +188,8 @@ public class GTrack : axMono
 		float total = 0.0f;
 		
 		for (int i = 0; i < Sequences.Length; i ++)
-			total += Sequences[i].Distribution.get(mode);
+			if (Sequences[i].Sequence.ActiveInTrack)
+				total += Sequences[i].Distribution.get(mode);
 		
 		return total;
 	}

@@ -39,6 +39,14 @@ public class RulesTests
         Assert.DoesNotContain("Tutorial", titles);
         Assert.InRange(titles.Count(t => t == "Crystal Run"), 900, 1100);
         Assert.InRange(titles.Count(t => t == "Drift"), 2900, 3100);
+
+        // The demo, inactive once the player knows it, is not drawn whatever its weight.
+        App.setTutorialPlayed(true);
+        Track.reset();
+        Track.Sequences[0].Distribution = new PDistributionConstFloat(3, 3);
+        Assert.DoesNotContain("Tutorial", draw(100));
+        Track.Sequences[1].Distribution = Track.Sequences[2].Distribution = new PDistributionConstFloat(0, 0);
+        Assert.DoesNotContain("Tutorial", draw(100));
     }
 
     [Fact]
