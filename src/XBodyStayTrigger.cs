@@ -40,10 +40,9 @@ public class XBodyStayTrigger: XWaveContactHandler {
         // An empty Tag matches every collider.
         if(Tag == string.Empty) {
             Contact = true;
+            ContactCollider = col;
         } else if(col.CompareTag(Tag)) {
             Contact = true;
-        }
-        if(Contact) {
             ContactCollider = col;
         }
     }

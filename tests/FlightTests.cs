@@ -92,6 +92,16 @@ public class FlightTests
     {
         using var game = new GameRun();
         takeOff(game);
+        // Something else overlapping the wave on the track is not taken for the track.
+        Assert.True(game.WaitFor(() => Wave.onTrack(), 3), "the wave is on the track");
+        CircleCollider2D other = new GameObject("Other").AddComponent<CircleCollider2D>();
+        other.isTrigger = true;
+        other.radius = 50;
+        other.transform.position = Wave.BodyContact.transform.position;
+        game.Do("wait 0.1");
+        Assert.True(Wave.BodyContact.stayCollider().CompareTag("Track"));
+        Object.Destroy(other.gameObject);
+
         game.Do("hold left");
         Assert.True(game.WaitFor(() => !Wave.onTrack(), 3), "the wave leaves the track");
         float shield = Wave.spaceShield();
