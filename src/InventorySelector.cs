@@ -216,8 +216,8 @@ public class InventorySelector : axUIWidget
         if (visibleItems().Length == 0)
             Debug.LogError("No visible items left in Inventory Selector");
 
-        // The first visible item starts active.
-        ActiveItem = visibleItems()[0];
+        // The first visible item starts active; with none, no item is active.
+        ActiveItem = visibleItems().Length > 0 ? visibleItems()[0] : null;
 
         var prevControllers = GetComponentsInChildren<SelectorControllerButtonPrevPage>();
         // Page controls are optional. Any count other than one leaves that control null, and the

@@ -118,7 +118,7 @@ public class SwitchTurnWidget : axUIWidget
     }
 
     private void turn(float angle) { Shape.transform.localRotation = Quaternion.Euler(angle, Shape.transform.localRotation.y, Shape.transform.localRotation.z); }
-    private float turn() {return Shape.transform.localRotation.x; }
+    private float turn() {return Mathf.DeltaAngle(0f, Shape.transform.localRotation.eulerAngles.x); }
 
     private void resetText() 
     { 

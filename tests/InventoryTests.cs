@@ -43,6 +43,15 @@ public class InventoryTests
         game.Do("tap WavesPrev", "wait 1");
         Assert.Equal(0, ActivePage(Waves.Selector));
 
+        // A selector given no items says so and still sets up, with no active item.
+        InventoryItem[] items = Waves.Selector.Items;
+        Waves.Selector.Items = new InventoryItem[0];
+        InventorySelector empty = Object.Instantiate(Waves.Selector);
+        Waves.Selector.Items = items;
+        Assert.True(game.Logged("No items specified for Inventory Selector"));
+        Assert.Null(empty.activeItem());
+        Object.DestroyImmediate(empty.gameObject);
+
         game.Do("tap WaveButton1", "wait 1");
         Assert.Equal("10", Shown(Waves.PriceCounter));
         Assert.Equal(0, App.lastPlayedWave());
@@ -53,6 +62,12 @@ public class InventoryTests
 
         game.Do("tap WaveButton0", "wait 1");
         Assert.Equal(0, App.lastPlayedWave());
+        // A turn begun while the title is still turning goes on from where it is, not from 0.
+        float Turned() => Mathf.DeltaAngle(0, Waves.Title.Shape.localRotation.eulerAngles.x);
+        game.Do("tap WaveButton1");
+        float midway = Turned();
+        game.Do("tap WaveButton0");
+        Assert.InRange(Turned(), -90, midway - 10);
         game.Do("tap WaveButton1", "wait 1");
         Assert.Equal(1, App.lastPlayedWave());
 
