@@ -417,10 +417,12 @@ public class com {
 		/// <param name="t">Parent of the children to destroy.</param>
 		/// <typeparam name="T">Component to with which to filter the children.</typeparam>
 		public static void clearGroupImmediate<T> (Transform t) where T: Component {
-			// Includes inactive children, and also the parent itself if it carries T.
+			// Includes inactive children, and also the parent itself if it carries T. One destroyed
+			// with its ancestor is skipped.
 			T[] objects = t.gameObject.GetComponentsInChildren<T>(true);
 			foreach (T c in objects)
-				UnityEngine.Object.DestroyImmediate (c.gameObject);
+				if (c)
+					UnityEngine.Object.DestroyImmediate (c.gameObject);
 		}
 
 		/// <summary>
@@ -486,7 +488,7 @@ public class com {
 			for (int i =0; i < gameObjects.Length; i++) {
 				// Converts the object's layer index into its single-bit mask and tests it against
 				// layerMask.
-				if ((LayerMask.GetMask(LayerMask.LayerToName(gameObjects[i].layer)) & layerMask) != 0) {
+				if (((1 << gameObjects[i].layer) & layerMask) != 0) {
 					layerObjects.Add(gameObjects[i]);
 				}
 			}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's math and value types (vectors, quaternion, colours, Mathf, Bounds, Rect, Random, AnimationCurve, LayerMask, ColorUtility) and the attributes the scripts carry.
+// Stand-in for UnityEngine's math and value types (vectors, quaternion, colours, Mathf, Bounds, Rect, Random, AnimationCurve, ColorUtility) and the attributes the scripts carry.
 using System;
 
 namespace UnityEngine
@@ -386,28 +386,6 @@ namespace UnityEngine
                 }
             }
             return keys[keys.Length - 1].value;
-        }
-    }
-
-    /// <summary>Layers by index: Unity's built-in ones.</summary>
-    public struct LayerMask
-    {
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-
-        public static string LayerToName(int layer) =>
-            layer >= 0 && layer < names.Length && names[layer] != null ? names[layer] : "";
-
-        public static int NameToLayer(string name) => Array.IndexOf(names, name);
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0) mask |= 1 << l;
-            }
-            return mask;
         }
     }
 
