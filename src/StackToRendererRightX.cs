@@ -13,7 +13,7 @@ public class StackToRendererRightX : axMono
 
     private void stack()
     {
-        Child.localPosition = new Vector3(Renderer.bounds.max.x + OffsetX, Child.localPosition.y, Child.localPosition.z);
+        Child.position = new Vector3(Renderer.bounds.max.x + OffsetX, Child.position.y, Child.position.z);
     }
 
     private void Awake()

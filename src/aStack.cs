@@ -137,6 +137,7 @@ class saTimed : uaxStackAction {
 class saAnimPlayAndWait : uaxStackAction {
 	Animation Anim;
 	string Clip;
+	bool Begun;
 
 	public saAnimPlayAndWait(Animation anim, string clip = null) : base(null){
 		Anim = anim;
@@ -144,10 +145,13 @@ class saAnimPlayAndWait : uaxStackAction {
 	}
 
 	/// <summary>
-	/// Does not call the base begin(); it restarts only if the animation is idle, so an animation
-	/// already playing is simply waited on.
+	/// Does not call the base begin(); on the first call it plays only if the animation is idle, so
+	/// an animation already playing is simply waited on, and a finished one is not replayed.
 	/// </summary>
 	public override void begin() {
+		if (Begun)
+			return;
+		Begun = true;
 		if (Anim && !Anim.isPlaying) {
 			if (Clip!=null)
 				Anim.Play(Clip);
