@@ -62,7 +62,7 @@ public class CellElement : WorldElement
 
     public void rotate(float rz)
     {
-        Handle.localRotation = Quaternion.Euler(Handle.localRotation.x, Handle.localRotation.y, rz);
+        Handle.localRotation = Quaternion.Euler(Handle.localRotation.eulerAngles.x, Handle.localRotation.eulerAngles.y, rz);
     }
 
     public SequenceActivator sequenceActivator()

@@ -133,7 +133,7 @@ public class XCamera : Proto
     void setRoll(float angle) // angle absolute
     {
         // Keeps the starfield rolled the same as the world so the two layers stay aligned.
-        RollGroup.localRotation = Quaternion.Euler(RollGroup.localRotation.x, RollGroup.localRotation.y, angle);
+        RollGroup.localRotation = Quaternion.Euler(RollGroup.localRotation.eulerAngles.x, RollGroup.localRotation.eulerAngles.y, angle);
         SGame.go.cam.Starfield.setRoll(angle);
     }
 

@@ -90,7 +90,7 @@ public class XWave : WorldElement
 	}
 	float getRollAngle()
 	{
-		return RollGroup.localRotation.eulerAngles.z;
+		return Mathf.DeltaAngle(0f, RollGroup.localRotation.eulerAngles.x);
 	}
 
 	// Public:
