@@ -47,9 +47,12 @@ public class RandomRange<T> where T: RandomRangeElement {
 
         Debug.LogWarning("Failed to get an element, using occurences specified. Using random element.");
 
-        // The fallback can return any element, including unsupported ones and ones with zero
-        // weight.
-        return Elements[UnityEngine.Random.Range(0, Elements.Length)];
+        // The fallback picks among the supported elements, ones with zero weight included; with
+        // none supported, among all.
+        T[] supported = Array.FindAll(Elements, e => e.Supported);
+        if (supported.Length == 0)
+            supported = Elements;
+        return supported[UnityEngine.Random.Range(0, supported.Length)];
     }
 
     float totalElementOccurence() {

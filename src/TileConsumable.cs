@@ -9,7 +9,7 @@ public class TileConsumable : CellComplexElement
         if (ConsumablePrefab)
         {
             // Cell
-            CCellConsumable cellConsumable = createSubElement<CCellConsumable>(ConsumablePrefab, gPosition(Vector3.zero), lScale());
+            CCellConsumable cellConsumable = createSubElement<CCellConsumable>(ConsumablePrefab, position, scale);
             // Sub-cells expand at once instead of waiting on the camera distance.
             cellConsumable.expand();
 

@@ -10,7 +10,7 @@ public class TileObstacle : CellComplexElement
     {
         if (ObstaclePrefab)
         {
-            return createSubElement<Obstacle>(ObstaclePrefab, gPosition(Vector3.zero), lScale());
+            return createSubElement<Obstacle>(ObstaclePrefab, position, scale);
         }
         else
         {
