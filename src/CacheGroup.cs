@@ -20,7 +20,7 @@ public class CacheGroup : axMono {
 		Instance.empty();
 		
 		for (int i = 0; i < Capacity; i++) {
-			GameObject go = (GameObject)Instantiate(Element.gameObject);
+			GameObject go = Instantiate(Element.gameObject);
 			go.name = Element.name + "." + i;
 			
 			go.transform.parent = Instance.transform;

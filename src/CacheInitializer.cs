@@ -11,7 +11,7 @@ public class CacheInitializer : axMono {
 	public int initialize () {
 		int totalElements = 0;
 		foreach (CacheGroup g in CacheGroups) {
-			CacheGroup copy = (CacheGroup)Instantiate (g);
+			CacheGroup copy = Instantiate (g);
 			g.assignInstance (copy);
 			copy.transform.parent = transform;
 			// Name is reset because Instantiate appends a suffix to the clone.

@@ -106,8 +106,7 @@ public class CellElement : WorldElement
     {
         // A signed vertical distance, so cells below the camera are also under the limit and
         // expand at once.
-        float dAxis = Handle.position.y - SGame.go.cam.World.cam().transform.position.y;
-        return dAxis;
+        return Handle.position.y - SGame.go.cam.World.cam().transform.position.y;
     }
 
     void enableBody(bool doEnable)

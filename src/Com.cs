@@ -226,9 +226,8 @@ public class com {
 			pt.y -= center.y;
 			// Standard 2D rotation applied after translating to the origin; the centre offset is
 			// added back afterwards.
-			Vector2 res2 = new Vector2(pt.x * Cos - pt .y * Sin, pt .x * Sin + pt .y * Cos);
-			Vector2 res = new Vector2(res2.x + center.x, res2.y + center.y);
-			return res;
+			Vector2 rotated = new Vector2(pt.x * Cos - pt .y * Sin, pt .x * Sin + pt .y * Cos);
+			return new Vector2(rotated.x + center.x, rotated.y + center.y);
 		}
 
 		/// <summary>
@@ -251,8 +250,7 @@ public class com {
 			// the result is positive.
 			float sign = Mathf.Sign(Vector3.Dot(n,Vector3.Cross(a,b)));
 
-			float signed_angle = angle * sign;
-			return signed_angle;
+			return angle * sign;
 		}
 
 		/// <summary>
@@ -293,7 +291,7 @@ public class com {
 		/// </summary>
 		/// <param name="go">GameObject which to copy.</param>
 		public static GameObject instantiate(GameObject go) {
-			return (GameObject)GameObject.Instantiate((UnityEngine.Object)go);
+			return GameObject.Instantiate(go);
 		}
 
 		/// <summary>
@@ -302,7 +300,7 @@ public class com {
 		/// <param name="go">GameObject which to copy.</param>
 		/// <typeparam name="T">Component which to return.</typeparam>
 		public static T instantiate<T> (GameObject go) where T: Component {
-			return ((GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)go)).GetComponent<T>();
+			return UnityEngine.Object.Instantiate(go).GetComponent<T>();
 		}
 
 		/// <summary>
@@ -311,7 +309,7 @@ public class com {
 		/// <param name="go">GameObject which to copy.</param>
 		/// <param name="position">Position in which to place the GameObject.</param>
 		public static GameObject instantiate(GameObject go, Vector3 position) {
-			return (GameObject)GameObject.Instantiate((UnityEngine.Object)go,position,Quaternion.identity);
+			return (GameObject)GameObject.Instantiate(go,position,Quaternion.identity);
 		}
 
 		/// <summary>
@@ -321,7 +319,7 @@ public class com {
 		/// <param name="position">Position in which to place the GameObject.</param>
 		/// <returns>The generic component of the GameObject.</returns>
 		public static T instantiate<T> (GameObject go, Vector3 position) where T: Component {
-			return ((GameObject)GameObject.Instantiate((UnityEngine.Object)go,position,Quaternion.identity)).GetComponent<T>();
+			return ((GameObject)GameObject.Instantiate(go,position,Quaternion.identity)).GetComponent<T>();
 		}
 
 		/// <summary>
@@ -331,7 +329,7 @@ public class com {
 		/// <param name="position">Position in which to place the copy of the GameObject.</param>
 		/// <param name="rotation">Rotation by which to rotate the copy of the GameObject.</param>
 		public static GameObject instantiate(GameObject go, Vector3 position, Quaternion rotation) {
-			return (GameObject)GameObject.Instantiate((UnityEngine.Object)go,position,rotation);
+			return (GameObject)GameObject.Instantiate(go,position,rotation);
 		}
 
 		/// <summary>
@@ -342,7 +340,7 @@ public class com {
 		/// <param name="rotation">Rotation by which to rotate the copy of the GameObject.</param>
 		/// <typeparam name="T">Component which to return.</typeparam>
 		public static T instantiate<T> (GameObject go, Vector3 position, Quaternion rotation) where T: Component {
-			return ((GameObject)GameObject.Instantiate((UnityEngine.Object)go,position,rotation)).GetComponent<T>();
+			return ((GameObject)GameObject.Instantiate(go,position,rotation)).GetComponent<T>();
 		}
 
 		/// <summary>
@@ -726,8 +724,7 @@ public class com {
 		public static int androidSdkVersion() {
 			// Only works on Android; elsewhere AndroidJavaClass cannot reach the Java class.
 			using (var version = new AndroidJavaClass("android.os.Build$VERSION")) {
-				int sdkVersion = version.GetStatic<int>("SDK_INT");
-				return sdkVersion;
+				return version.GetStatic<int>("SDK_INT");
 			}
 		}
 	}

@@ -228,7 +228,7 @@ public class XCamera : Proto
         if (chasing())
         {
             // Follows the wave one to one, with no smoothing, and only above the start limit.
-            ChaseGroup.position = new Vector3(wPos.x, wPos.y, wPos.z);
+            ChaseGroup.position = wPos;
         }
     }
 

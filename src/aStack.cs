@@ -27,8 +27,7 @@ public class uaxAStack {
 				action.begin();
 
 				// process the action and remove it once it is done
-				bool processed = action.process();
-				if (!processed)
+				if (!action.process())
 					break;
 				else
 					action.remove();
