@@ -16,7 +16,7 @@ public class DirectSwipe : MonoBehaviour
 	float SwipeTime = 0;
 	Vector2 SwipeVector = Vector2.zero;
 
-	Vector2 MouseLastPosition = Vector2.zero;
+	Vector2 TouchLastPosition = Vector2.zero;
 
 	public virtual void action() 
 	{ 
@@ -26,7 +26,7 @@ public class DirectSwipe : MonoBehaviour
 	{
 		SwipeActive = true;		
 		SwipeVector = Vector2.zero;
-		MouseLastPosition = touchPosition();
+		TouchLastPosition = touchPosition();
 		SwipeTime = 0;
 	}
 
@@ -39,7 +39,7 @@ public class DirectSwipe : MonoBehaviour
 	{
 		if (SwipeActive) {			
 			SwipeVector += touchDeltaPosition();
-			MouseLastPosition = touchPosition();
+			TouchLastPosition = touchPosition();
 			SwipeTime += Time.deltaTime;
 
 			if (SwipeTime <= Duration) {
@@ -57,8 +57,7 @@ public class DirectSwipe : MonoBehaviour
 		// The distance is converted from centimetres to pixels using the screen's pixels per
 		// centimetre.
 		if (Vector2.Distance(Vector2.zero, v) >= axUIManager.ppcm() * Distance) {
-			float angle = Vector2.Angle(Direction, v);
-			return angle <= AngleDiscrepancy;
+			return Vector2.Angle(Direction, v) <= AngleDiscrepancy;
 		}
 
 		return false;
@@ -72,6 +71,6 @@ public class DirectSwipe : MonoBehaviour
 
 	Vector2 touchDeltaPosition()
 	{
-		return Input.touches[0].position - MouseLastPosition;
+		return Input.touches[0].position - TouchLastPosition;
 	}
 }

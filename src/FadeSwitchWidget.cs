@@ -6,7 +6,7 @@ public class FadeSwitchWidget : axUIWidget
 {
     public float SwitchDuration = 0.5f;
     public Transform Shape;
-    private GameObject Image;
+    private GameObject ImagePrefab;
 
     private LerpFloat IHide;
     private LerpFloat IShow;
@@ -17,7 +17,7 @@ public class FadeSwitchWidget : axUIWidget
     /// </summary>
     public void switchTo(GameObject imagePrefab) 
     { 
-        Image = imagePrefab; 
+        ImagePrefab = imagePrefab; 
         // Restarts from full alpha even in the middle of a fade.
         IHide.go(1f, 0f, SwitchDuration); 
     }
@@ -26,7 +26,7 @@ public class FadeSwitchWidget : axUIWidget
 
     private void instantiateImage()
     {
-        GameObject g = go.instantiate(Image);
+        GameObject g = go.instantiate(ImagePrefab);
         g.transform.parent = Shape;
         g.transform.localPosition = Vector3.zero;  
     }
@@ -45,7 +45,7 @@ public class FadeSwitchWidget : axUIWidget
             (v) => 
             {
                 go.clearGroup(Shape);
-                if (Image)
+                if (ImagePrefab)
                     instantiateImage();
                 // The fade-in also covers the image that was just spawned.
                 IShow.go(0f, 1f, SwitchDuration);

@@ -17,13 +17,13 @@ public class SGame : axMono
     private static int LastSequenceIdPlayed = 0;
     private static float LastFlightDistance = 0.0f;
 
-    static com.Action aca = () => { go.dialog.PublisherIntro.show(null, null, null); };
+    static com.Action showPublisherIntro = () => { go.dialog.PublisherIntro.show(null, null, null); };
 
     static void initializeGame()
     {
             go.ui.ScreenFader.showOpaque();
             initializeCacheGroups();
-            go.ui.ScreenFader.hide(0.5f, aca);
+            go.ui.ScreenFader.hide(0.5f, showPublisherIntro);
     }
     static void initializeAccessObjects()
     {

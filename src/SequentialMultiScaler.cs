@@ -105,16 +105,16 @@ public class SequentialMultiScaler: Proto {
     public AnimationCurve ElementLifetimeAlpha;
 
     Element[] Elements;
-    float Frequency;
-    float FrequencyTimeLeft;
-    int ActiveColor;
+    float SpawnInterval;
+    float SpawnTimeLeft;
+    int NextColorIndex;
 
     #region Proto
     public override void construct() {
         // Spawn interval. For example, a Duration of 2 with 4 elements spawns one every 0.5 s, so
         // the pool cycles just in time. ElementCapacity must be greater than 0.
-        Frequency = Duration / ElementCapacity;
-        FrequencyTimeLeft = 0;
+        SpawnInterval = Duration / ElementCapacity;
+        SpawnTimeLeft = 0;
         constructElements();
         // An empty colour list makes getNextColor fail by indexing an empty array.
         if(ElementColors.Length == 0) {
@@ -125,16 +125,16 @@ public class SequentialMultiScaler: Proto {
     public override void process() {
         // Once the interval is up it waits until a free element exists, so a full pool only delays
         // the next spawn.
-        if(FrequencyTimeLeft <= 0) {
+        if(SpawnTimeLeft <= 0) {
             Element e = getFreeElement();
             if(e != null) {
                 e.setColor(getNextColor());
                 e.go.SetActive(true);
-                FrequencyTimeLeft = Frequency;
+                SpawnTimeLeft = SpawnInterval;
             }
         } else {
             // Counting down uses Time.deltaTime, while elements age by com.time.td().
-            FrequencyTimeLeft -= Time.deltaTime;
+            SpawnTimeLeft -= Time.deltaTime;
         }
         processActiveElements();
     }
@@ -187,10 +187,10 @@ public class SequentialMultiScaler: Proto {
         if (RandomColors) {
             return ElementColors[UnityEngine.Random.Range(0, ElementColors.Length)];
         } else {
-            Color col = ElementColors[ActiveColor];
+            Color col = ElementColors[NextColorIndex];
             // Cycles through the colours in order and wraps back to the first.
-            if(++ActiveColor >= ElementColors.Length) {
-                ActiveColor = 0;
+            if(++NextColorIndex >= ElementColors.Length) {
+                NextColorIndex = 0;
             }
             return col;
         }        

@@ -35,7 +35,7 @@ public class XScaleModifayer : MonoBehaviour {
 
         // Scales every axis by the same ratio, so the proportions are kept. With scaleDownOnly
         // off, a narrow object is also scaled up to the target.
-        float difference = MaxSize / bounds.width;
-        transform.localScale = transform.localScale * difference;
+        float ratio = MaxSize / bounds.width;
+        transform.localScale = transform.localScale * ratio;
     }
 }

@@ -5,14 +5,13 @@ using UnityEngine;
 /// </summary>
 public class axFader : axMono
 {
-	bool Show = false;
+	bool FadeOut = false;
 	float Duration = 0;
 	float TimeLeft = 0;
 	com.Action PostFadeAction = null;
 	
 	/// <summary>
-	/// Despite the name, 'hide' starts fully opaque and passes Show = true, so alpha goes from 1
-	/// down to 0.
+	/// 'hide' starts fully opaque and passes FadeOut = true, so alpha goes from 1 down to 0.
 	/// </summary>
 	public void hide(float duration, com.Action action = null)
 	{
@@ -33,9 +32,9 @@ public class axFader : axMono
 		TimeLeft = 0;
 	}
 
-	void fade(bool doFadeIn, float duration, com.Action action)
+	void fade(bool doFadeOut, float duration, com.Action action)
 	{
-		Show = doFadeIn;
+		FadeOut = doFadeOut;
 		gameObject.SetActive(true);
 		Duration = duration;
 		TimeLeft = duration;
@@ -67,7 +66,7 @@ public class axFader : axMono
 			}
 			
 			float alpha = 0;
-			if (Show)
+			if (FadeOut)
 				alpha = 1 - com.inter.linear(Duration - TimeLeft, 0, 1, Duration);
 			else
 				alpha = com.inter.linear(Duration - TimeLeft, 0, 1, Duration);

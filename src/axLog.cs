@@ -23,7 +23,7 @@ public class axLog : axMono {
 
 	bool SoftScrollOut = false;
 	float SoftScrollDuration = 0.25f;
-	float SoftScrollOffset = 0.0f;
+	float SoftScrollTime = 0.0f;
 
 	/// <summary>
 	/// Subscribes once in Awake; every Unity log message then creates a line in this log.
@@ -49,13 +49,13 @@ public class axLog : axMono {
 					ScrollStepTime = AutoScrollStep;
 					updateLinesPosition();
 					SoftScrollOut = true;
-					SoftScrollOffset = 0;
+					SoftScrollTime = 0;
 				}
 			}else {
-				SoftScrollOffset += Time.deltaTime;
-				if (SoftScrollOffset>=SoftScrollDuration) {
+				SoftScrollTime += Time.deltaTime;
+				if (SoftScrollTime>=SoftScrollDuration) {
 					SoftScrollOut = false;
-					SoftScrollOffset = 0;
+					SoftScrollTime = 0;
 					// The top line is removed only after the slide finishes, so it leaves
 					// smoothly.
 					removeTopLine();
@@ -108,8 +108,7 @@ public class axLog : axMono {
 	}
 
 	axLogLine createEmptyLine() {
-		axLogLine res = (Instantiate(LinePrefab.gameObject) as GameObject).GetComponent<axLogLine>();
-		return res;
+		return Instantiate(LinePrefab.gameObject).GetComponent<axLogLine>();
 	}
 
 	void addLineToQueue(axLogLine line) {
@@ -135,7 +134,7 @@ public class axLog : axMono {
 		if (Lines.Count>0) {
 			// The offset grows from 0 to one full height of the top line during the slide: halfway
 			// through, half a line.
-			float offset = (SoftScrollOffset/SoftScrollDuration)*Lines[0].getHeight();
+			float offset = (SoftScrollTime/SoftScrollDuration)*Lines[0].getHeight();
 			foreach (axLogLine l in Lines) {
                 l.transform.position = new Vector3(LinesGroup.transform.position.x, LinesGroup.transform.position.y + offset, LinesGroup.transform.position.z);
                 // Stacks each following line below the previous one by its rendered height.
